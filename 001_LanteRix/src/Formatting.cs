@@ -1,0 +1,15 @@
+using System;
+
+namespace LanteRix {
+    public static class Formatting {
+        public static string ToDurationText(TimeSpan timeSpan) {
+            // Parts are not zero-padded, so 1 h 5 min 3 s gives "1:5:3"; whole days are not shown.
+            return string.Format("{0}:{1}:{2}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
+        }
+
+        public static string ToDurationTextNullable(TimeSpan? timeSpan) {
+            // A nullable with no value gives an empty string.
+            return timeSpan.Equals(null) ? string.Empty : ToDurationText(timeSpan.Value);
+        }
+    }
+}

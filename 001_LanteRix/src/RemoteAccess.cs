@@ -1,0 +1,34 @@
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+
+namespace LanteRix {
+    public class RemoteAccess {
+        /// <summary>
+        /// Blocks until the whole body is read; WebClient errors reach the caller.
+        /// </summary>
+        public string ReadRemoteFile(string url) {
+            using (WebClient client = new WebClient()) {
+                string result = client.DownloadString(url);
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// The whole response is held in memory before writing. The local file is only created or
+        /// overwritten once the download succeeds.
+        /// </summary>
+        public void DownloadRemoteFile(string url, string localFilename) {
+            WebClient client = new WebClient();
+            try {
+                byte[] response = client.DownloadData(url);
+                using (FileStream fs = new FileStream(localFilename, FileMode.Create)) {
+                    fs.Write(response, 0, response.Length);
+                }
+            } finally {
+                bool exists = client == null;
+                if (!exists) client.Dispose();
+            }
+        }
+    }
+}
