@@ -7,5 +7,6 @@ namespace LanteRix.Types {
         Installed = 1,
         PortableApps = 2,
         Debug = 3,
+        None = 4,
     }
 }
