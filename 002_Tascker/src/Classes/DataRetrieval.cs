@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlServerCe;
+using System.IO;
 using System.Text;
 using Tascker.Entities;
 
@@ -22,6 +24,29 @@ namespace Tascker.Classes
         private static string EscapeSql(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// Creates the database at DatabasePath with the schema shipped in Data\Tascker.sql beside
+        /// the program.
+        /// </summary>
+        public void CreateDatabase()
+        {
+            var connectionString = string.Format("Data Source={0}", _appSettings.DatabasePath);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(_appSettings.DatabasePath)));
+            using (var engine = new SqlCeEngine(connectionString))
+            {
+                engine.CreateDatabase();
+            }
+
+            var server = new SqlCompact(connectionString);
+            server.OpenConnection();
+            var schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine("Data", "Tascker.sql")));
+            foreach (var statement in schema.Split(';'))
+            {
+                if (statement.Trim().Length > 0) server.ExecuteNonQuery(statement);
+            }
+            server.CloseConnection();
         }
 
         /// <summary>
@@ -168,21 +193,22 @@ namespace Tascker.Classes
             try
             {
                 //check if a workday already exists for this date.
-                string sql = string.Format("SELECT Count(1) FROM WorkDay WHERE WorkDate = '{0}'", workday.WorkDate.ToShortDateString());
+                string sql = string.Format("SELECT Count(1) FROM WorkDay WHERE WorkDate = '{0}'", workday.WorkDate.ToString("yyyy/MM/dd"));
                 var result = server.ExecuteScalar(sql);
 
-                // The count comes back boxed; Equals(0) only matches if its runtime type is Int32.
-                if (result.Equals(0)) //insert                
+                // The count comes back boxed as whatever integer type the engine uses, so its value is
+                // compared.
+                if (Convert.ToInt64(result) == 0) //insert                
                     sql = string.Format("INSERT INTO WorkDay(WorkDate, Duration) VALUES('{0}', {1})", 
-                                            workday.WorkDate.ToShortDateString(), workday.Duration.Ticks);
+                                            workday.WorkDate.ToString("yyyy/MM/dd"), workday.Duration.Ticks);
                 else //update
                     sql = string.Format("UPDATE WorkDay SET Duration = {1} WHERE WorkDate = '{0}'",
-                                            workday.WorkDate.ToShortDateString(), workday.Duration.Ticks);
+                                            workday.WorkDate.ToString("yyyy/MM/dd"), workday.Duration.Ticks);
 
                 server.ExecuteNonQuery(sql);
                 
                 //retrieve the workdayID
-                sql = string.Format("SELECT WorkdayID FROM WorkDay WHERE WorkDate = '{0}'", workday.WorkDate.ToShortDateString());
+                sql = string.Format("SELECT WorkdayID FROM WorkDay WHERE WorkDate = '{0}'", workday.WorkDate.ToString("yyyy/MM/dd"));
                 var dt = server.ExecuteReader(sql);
                 
                 if (dt.Rows != null)
