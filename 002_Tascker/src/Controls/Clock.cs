@@ -247,8 +247,8 @@ namespace Tascker.Controls
 
 
         /// <summary>
-        /// Drawing uses Hours, Minutes and Seconds, never Days, so a duration of 25 hours shows as
-        /// 01:00:00.
+        /// Drawing uses the whole hours, two digits at least, so a duration of 25 hours shows as
+        /// 25:00:00.
         /// </summary>
         private void Clock_Paint(object sender, PaintEventArgs e)
         {
@@ -260,7 +260,7 @@ namespace Tascker.Controls
 
             // format the clock
             string formattedClock = string.Format("{0}:{1}:{2}",
-                this.Duration.Hours.ToString("00"),
+                ((int)this.Duration.TotalHours).ToString("00"),
                 this.Duration.Minutes.ToString("00"),
                 this.Duration.Seconds.ToString("00"));
 

@@ -108,12 +108,12 @@ namespace Tascker.Forms
 
                 switch (dialog.FilterIndex)
                 {
-                    case 0:
+                    case 1:
                         // Tab Separated Values
                         outputData = GetTsvData(workWeekItems).ToString();
                         break;
-                    case 1:
                     case 2:
+                    case 3:
                         // Plain Text and Rich Text
                         outputData = GetTextData(workWeekItems, _weekPicker.StartDate);
                         break;

@@ -98,7 +98,7 @@ namespace Tascker.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Comma Separated Values (*.csv)|*.csv.
+        ///   Looks up a localized string similar to Tab Separated Values (*.tsv)|*.tsv|Plain Text (*.txt)|*.txt|Rich Text (*.rtf)|*.rtf.
         /// </summary>
         internal static string Dialog_SaveSummaryToFile_Filters {
             get {
