@@ -61,6 +61,7 @@ namespace Tascker.Forms
             this.addOption.Checked = true;
             this.addOption.Location = new System.Drawing.Point(12, 12);
             this.addOption.Name = "addOption";
+            this.addOption.Size = new System.Drawing.Size(44, 17);
             this.addOption.TabIndex = 0;
             this.addOption.TabStop = true;
             this.addOption.Text = "Add";
@@ -70,6 +71,7 @@ namespace Tascker.Forms
             this.subtractOption.AutoSize = true;
             this.subtractOption.Location = new System.Drawing.Point(80, 12);
             this.subtractOption.Name = "subtractOption";
+            this.subtractOption.Size = new System.Drawing.Size(65, 17);
             this.subtractOption.TabIndex = 1;
             this.subtractOption.Text = "Subtract";
             // 
