@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Tascker.Controls;
 using Tascker.ExtendedControls;
@@ -112,13 +113,13 @@ namespace Tascker.Tests
             var third = Add("Third", TimeSpan.Zero);
             _panel.PerformLayout();
 
+            // the window system delivers the drag to the clock under the pointer
             Action<Control, Control> drag = (item, target) =>
             {
-                var at = _panel.PointToScreen(new Point(target.Left + 5, target.Top + 5));
-                var drop = new DragEventArgs(new DataObject(new DragWrapper(item)), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move);
-                Ui.Call(_panel, "OnDragEnter", drop);
+                var drop = Drop(item, _panel.PointToScreen(new Point(target.Left + 5, target.Top + 5)));
+                Ui.Call(target, "OnDragEnter", drop);
                 Assert.Equal(DragDropEffects.Move, drop.Effect);
-                Ui.Call(_panel, "OnDragDrop", drop);
+                Ui.Call(target, "OnDragDrop", drop);
                 _panel.PerformLayout();
             };
 
@@ -126,6 +127,26 @@ namespace Tascker.Tests
             Assert.Equal(new Control[] { second, first, third }, new[] { _panel.Controls[0], _panel.Controls[1], _panel.Controls[2] });
             drag(third, second);
             Assert.Equal(new Control[] { third, second, first }, new[] { _panel.Controls[0], _panel.Controls[1], _panel.Controls[2] });
+        }
+
+        [Fact]
+        public void DroppingAClockOnEmptyPanelSpaceMovesItToTheEnd()
+        {
+            var first = Add("First", TimeSpan.Zero);
+            var second = Add("Second", TimeSpan.Zero);
+            var third = Add("Third", TimeSpan.Zero);
+            _panel.PerformLayout();
+
+            var drop = Drop(first, _panel.PointToScreen(new Point(_panel.Width - 5, _panel.Height - 5)));
+            Ui.Call(_panel, "OnDragEnter", drop);
+            Ui.Call(_panel, "OnDragDrop", drop);
+
+            Assert.Equal(new Control[] { second, third, first }, _panel.Controls.Cast<Control>());
+        }
+
+        static DragEventArgs Drop(Control item, Point at)
+        {
+            return new DragEventArgs(new DataObject(new DragWrapper(item)), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move);
         }
     }
 }

@@ -23,6 +23,22 @@ namespace Tascker.ExtendedControls
         {
             base.OnControlAdded(e);
             e.Control.MouseDown += clocksContainer_MouseDown;
+            // A control that allows dropping takes the drag itself, so a reorder drag over it is
+            // handed on to the panel.
+            e.Control.DragEnter += control_DragEnter;
+            e.Control.DragDrop += control_DragDrop;
+        }
+
+        private void control_DragEnter(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetDataPresent(typeof(DragWrapper)))
+                OnDragEnter(e);
+        }
+
+        private void control_DragDrop(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetDataPresent(typeof(DragWrapper)))
+                OnDragDrop(e);
         }
 
         protected override void OnDragEnter(DragEventArgs e)
@@ -44,8 +60,8 @@ namespace Tascker.ExtendedControls
 
             Point point = PointToClient(new Point(e.X, e.Y));
             Control dropTarget = GetChildAtPoint(point);
-            // A drop on empty panel space gives no child, so IndexOf returns -1.
-            Int32 newIndex = Controls.IndexOf(dropTarget);
+            // A drop on empty panel space gives no child; the item then goes to the end.
+            Int32 newIndex = dropTarget == null ? Controls.Count : Controls.IndexOf(dropTarget);
 
             // Moving a control forward shifts the later ones back by one, so the target index is
             // reduced; dragging index 1 onto index 3 places it at 2.
