@@ -45,18 +45,24 @@ namespace Tascker.Tests
         }
 
         /// <summary>
-        /// Fills a time dialog's hours, minutes and seconds and presses its OK button.
+        /// Types a time dialog's hours, minutes and seconds into their edit boxes, one change each,
+        /// and presses its OK button.
         /// </summary>
         public static void AnswerTime(string formType, TimeSpan time, Action<Form> before = null)
         {
             Answer(formType, form =>
             {
                 if (before != null) before(form);
-                Get<NumericUpDown>(form, "hoursInput").Value = time.Hours;
-                Get<NumericUpDown>(form, "minutesInput").Value = time.Minutes;
-                Get<NumericUpDown>(form, "secondsInput").Value = time.Seconds;
+                Type(Get<NumericUpDown>(form, "hoursInput"), time.Hours);
+                Type(Get<NumericUpDown>(form, "minutesInput"), time.Minutes);
+                Type(Get<NumericUpDown>(form, "secondsInput"), time.Seconds);
                 Get<Button>(form, "okButton").PerformClick();
             });
+        }
+
+        static void Type(NumericUpDown field, int value)
+        {
+            field.Controls.OfType<TextBox>().Single().Text = value.ToString();
         }
 
         public static void PumpUntil(Func<bool> done)

@@ -28,7 +28,18 @@ namespace Tascker.Forms
 
         public TimeSpan AdjustmentValue
         {
-            get { return new TimeSpan((int)hoursInput.Value, (int)minutesInput.Value, (int)secondsInput.Value); }
+            get { return new TimeSpan(ShownValue(hoursInput), ShownValue(minutesInput), ShownValue(secondsInput)); }
+        }
+
+        /// <summary>
+        /// The number a field shows, within its bounds; an empty field counts as 0. The text is read
+        /// because Mono's NumericUpDown keeps Value at 0 after the first change of its text.
+        /// </summary>
+        internal static int ShownValue(NumericUpDown field)
+        {
+            decimal shown;
+            decimal.TryParse(field.Text, out shown);
+            return (int)Math.Min(field.Maximum, Math.Max(field.Minimum, shown));
         }
 
         protected override void Dispose(bool disposing)

@@ -17,7 +17,12 @@ namespace Tascker.Forms
 
         public TimeSpan TransferValue
         {
-            get { return new TimeSpan((int)hoursInput.Value, (int)minutesInput.Value, (int)secondsInput.Value); }
+            get
+            {
+                return new TimeSpan(TimeAdjustmentDialog.ShownValue(hoursInput),
+                                    TimeAdjustmentDialog.ShownValue(minutesInput),
+                                    TimeAdjustmentDialog.ShownValue(secondsInput));
+            }
         }
 
         protected override void Dispose(bool disposing)
