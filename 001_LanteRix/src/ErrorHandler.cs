@@ -22,7 +22,7 @@ namespace LanteRix {
 
         /// <summary>
         /// Default, Installed and Debug log under roaming AppData; PortableApps logs beside the
-        /// executable's CodeBase directory.
+        /// executable.
         /// </summary>
         private static void WriteToErrorLog(string msg, string stkTrace, string title, ExecutionMode executionMode, string applicationName) {
             string path = string.Empty; 
@@ -33,7 +33,7 @@ namespace LanteRix {
                     path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                     break;
                 case ExecutionMode.PortableApps:
-                    path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                    path = RemoteLocations.GetApplicationPath();
                     break;
             }
 

@@ -17,9 +17,8 @@ namespace LanteRix {
         }
 
         public static string GetApplicationPath() {
-            // CodeBase is a file URI, so the directory comes back starting with "file:\", which is
-            // cut off below.
-            string appPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            // CodeBase is a file URI, so its local path gives the directory without the "file:" scheme.
+            string appPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             if (appPath.StartsWith(@"file:\"))
                 appPath = appPath.Remove(0, 6); // remove "file:\" prefix.
             return appPath;

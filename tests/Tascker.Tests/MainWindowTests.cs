@@ -82,6 +82,21 @@ namespace Tascker.Tests
         }
 
         [Fact]
+        public void PortableAppsKeepsItsDatabaseBesideTheProgram()
+        {
+            var settings = Program.LoadApplicationSettings(new[] { "PortableApps" });
+            try
+            {
+                Assert.Equal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tascker.sdf"), settings.DatabasePath);
+                Assert.True(File.Exists(settings.DatabasePath));
+            }
+            finally
+            {
+                File.Delete(settings.DatabasePath);
+            }
+        }
+
+        [Fact]
         public void NewDayStartsFromTheLastDaysTasksAtZero()
         {
             Save(_settings, DateTime.Today.AddDays(-3), "Mail", "Build");

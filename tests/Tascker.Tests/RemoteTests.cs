@@ -76,6 +76,18 @@ namespace Tascker.Tests
         {
             Assert.False(NewerVersionShown(current => current));
             Assert.True(NewerVersionShown(current => "9.9.9.9"));
+
+            // a failed read is reported, and no download is offered
+            using (var dialog = new CheckForUpdates())
+            using (var server = new LoopbackServer("version.txt", dialog.ProductVersion))
+            {
+                dialog.VersionBaselineURL = server.Url + "missing.txt";
+                dialog.Show();
+                var result = Ui.Get<Label>(dialog, "updateCheckResultDisplay");
+                Ui.PumpUntil(() => result.Visible);
+                Assert.Equal("Unable to check for updates.", result.Text);
+                Assert.False(Ui.Get<LinkLabel>(dialog, "downloadPageLink").Visible);
+            }
         }
 
         [Fact]

@@ -52,6 +52,13 @@ namespace LanteRix.FormWindows {
             // Runs on the UI thread after DoWork, so the field set on the worker is read here.
             latestVersionDisplay.Text = LatestVersion;
 
+            // A failed read leaves LatestVersion unset, so the failure is reported instead.
+            if (e.Error != null) {
+                updateCheckResultDisplay.Text = "Unable to check for updates.";
+                updateCheckResultDisplay.Visible = true;
+                return;
+            }
+
             // Plain string equality: any textual difference, including surrounding whitespace,
             // reports a newer version.
             if (!LatestVersion.Equals(this.ProductVersion)) {
