@@ -266,6 +266,7 @@ namespace Tascker.Controls
 
             // display the clock
             TextRenderer.DrawText(e.Graphics, formattedClock, clockFont, new Point(0, startY), SystemColors.ControlText);
+            clockFont.Dispose();
         }
 
 
@@ -307,6 +308,7 @@ namespace Tascker.Controls
                 // refresh the display locally...
                 this.Refresh();
             }
+            dialog.Dispose();
 
             // return nothing
             return;
@@ -382,6 +384,7 @@ namespace Tascker.Controls
                         this.Refresh();
                     }
                 }
+                dialog.Dispose();
             }
 
             // return nothing
