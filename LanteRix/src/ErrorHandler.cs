@@ -39,8 +39,7 @@ namespace LanteRix {
 
             // Logs go to <base>\<applicationName>\Errors\, with every "/" removed from the path.
             path = Path.Combine(path, string.Format("{0}\\Errors\\", applicationName)).Replace("/", string.Empty);
-            bool exists = Directory.Exists(path);
-            if (!exists) Directory.CreateDirectory(path);
+            if (!Directory.Exists(path)) Directory.CreateDirectory(path);
 
             // One file per second, as "errlog yyyyMMdd-HHmmss.txt"; errors in the same second
             // share a file.
@@ -48,8 +47,8 @@ namespace LanteRix {
             string filename = Path.Combine(path, string.Format("errlog {0}.txt", timestamp));
             // OpenOrCreate makes the file without truncating one that already exists.
             using (FileStream fs = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.ReadWrite)) {
-                StreamWriter m_streamWriter = new StreamWriter(fs);
-                m_streamWriter.Close();
+                StreamWriter streamWriter = new StreamWriter(fs);
+                streamWriter.Close();
             }
 
             // Append keeps an earlier entry written in the same second.

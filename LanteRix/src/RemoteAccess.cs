@@ -9,8 +9,7 @@ namespace LanteRix {
         /// </summary>
         public string ReadRemoteFile(string url) {
             using (WebClient client = new WebClient()) {
-                string result = client.DownloadString(url);
-                return result;
+                return client.DownloadString(url);
             }
         }
 
@@ -26,8 +25,7 @@ namespace LanteRix {
                     fs.Write(response, 0, response.Length);
                 }
             } finally {
-                bool exists = client == null;
-                if (!exists) client.Dispose();
+                if (client != null) client.Dispose();
             }
         }
     }

@@ -12,8 +12,7 @@ namespace LanteRix {
         /// </summary>
         public static void SaveSettings<T>(T settings, string filename) {
             FileInfo fi = new FileInfo(filename);
-            bool exists = Directory.Exists(fi.DirectoryName);
-            if (!exists) Directory.CreateDirectory(fi.DirectoryName);
+            if (!Directory.Exists(fi.DirectoryName)) Directory.CreateDirectory(fi.DirectoryName);
 
              // The serializer follows the runtime type of settings, not T, so settings must not be
              // null.
@@ -22,8 +21,7 @@ namespace LanteRix {
              try {
                 xmlSerializer.Serialize(streamWriter, settings);
              } finally {
-                exists = streamWriter == null;
-                if (!exists) streamWriter.Dispose();
+                if (streamWriter != null) streamWriter.Dispose();
              }
         }
 
@@ -31,8 +29,7 @@ namespace LanteRix {
         /// A missing file throws FileNotFoundException, but any read or parse failure returns null.
         /// </summary>
         public static T LoadSettings<T>(string filename) where T:class {
-            bool exists = File.Exists(filename);
-            if (!exists) throw new FileNotFoundException();
+            if (!File.Exists(filename)) throw new FileNotFoundException();
 
              XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
              StreamReader streamReader = new StreamReader(filename);
@@ -44,8 +41,7 @@ namespace LanteRix {
              } catch (Exception) {
                 return null;
              } finally {
-                exists = streamReader == null;
-                if (!exists) streamReader.Dispose();
+                if (streamReader != null) streamReader.Dispose();
              }
         }
         public static string GetAppDataPath(string subfolders) {

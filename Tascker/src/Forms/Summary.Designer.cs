@@ -169,7 +169,7 @@ namespace Tascker.Forms
             for (int loop = 0; loop <= 6; loop++) headerLine += startDate.AddDays(loop).ToShortDateString().PadRight(12);
             headerLine += "Sub Total";
             textData.AppendLine(headerLine);
-            textData.AppendLine(string.Empty.PadRight((initialPad + 96), Convert.ToChar("-")));
+            textData.AppendLine(string.Empty.PadRight((initialPad + 96), '-'));
             // Build Data
             foreach (var x in workWeekItems)
             {
@@ -195,7 +195,7 @@ namespace Tascker.Forms
             totalLineData.Day6 = new TimeSpan(workWeekItems.Where(p => p.Day6.HasValue).Sum(p => p.Day6.Value.Ticks));
             totalLineData.Day7 = new TimeSpan(workWeekItems.Where(p => p.Day7.HasValue).Sum(p => p.Day7.Value.Ticks));
             // Output totals line
-            textData.AppendLine(string.Empty.PadRight((initialPad + 96), Convert.ToChar("-")));
+            textData.AppendLine(string.Empty.PadRight((initialPad + 96), '-'));
             var totalLine = string.Empty;
             totalLine += "Totals".PadRight(initialPad);
             totalLine += Formatting.ToDurationTextNullable(totalLineData.Day1).PadRight(12);
@@ -208,8 +208,7 @@ namespace Tascker.Forms
             totalLine += Formatting.ToDurationTextNullable(totalLineData.WeekTotal);
             textData.AppendLine(totalLine);
 
-            var theOutput = textData.ToString();
-            return theOutput;
+            return textData.ToString();
         }
         
         protected override void Dispose(bool disposing)
