@@ -14,7 +14,7 @@ namespace LanteRix.FormWindows {
         private Label latestVersionDisplay;
         private Label label3;
         private BackgroundWorker backgroundCheckUpdates;
-        private string repositoryBaselineURL;
+        private string versionBaselineURL;
         private string latestVersion;
         private string downloadURL;
         private Button closeButton;
@@ -29,8 +29,8 @@ namespace LanteRix.FormWindows {
         }
 
         public string VersionBaselineURL {
-            get { return repositoryBaselineURL; }
-            set { repositoryBaselineURL = value; }
+            get { return versionBaselineURL; }
+            set { versionBaselineURL = value; }
         }
 
         private string LatestVersion {

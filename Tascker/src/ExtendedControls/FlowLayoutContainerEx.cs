@@ -11,18 +11,18 @@ namespace Tascker.ExtendedControls
     /// </summary>
     class FlowLayoutContainerEx : FlowLayoutPanel
     {
-        private static void clocksContainer_MouseDown(object sender, MouseEventArgs e)
+        private static void control_MouseDown(object sender, MouseEventArgs e)
         {
-            Control clockContainer = (Control)sender;
+            Control control = (Control)sender;
             // The control is wrapped so OnDragEnter and OnDragDrop can tell a reorder drag from
             // any other data by the wrapper type.
-            clockContainer.DoDragDrop(new DragWrapper(clockContainer), DragDropEffects.Move);
+            control.DoDragDrop(new DragWrapper(control), DragDropEffects.Move);
         }
 
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
-            e.Control.MouseDown += clocksContainer_MouseDown;
+            e.Control.MouseDown += control_MouseDown;
             // A control that allows dropping takes the drag itself, so a reorder drag over it is
             // handed on to the panel.
             e.Control.DragEnter += control_DragEnter;
