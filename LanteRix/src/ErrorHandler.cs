@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using System.IO;
-using System.Reflection;
 using LanteRix.Types;
 
 namespace LanteRix {

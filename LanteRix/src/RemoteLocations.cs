@@ -18,10 +18,7 @@ namespace LanteRix {
 
         public static string GetApplicationPath() {
             // CodeBase is a file URI, so its local path gives the directory without the "file:" scheme.
-            string appPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
-            if (appPath.StartsWith(@"file:\"))
-                appPath = appPath.Remove(0, 6); // remove "file:\" prefix.
-            return appPath;
+            return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         }
 
         [EnvironmentPermissionAttribute(SecurityAction.LinkDemand, Unrestricted = true)]
